@@ -1,0 +1,62 @@
+using System;
+using System.Text;
+using System.ComponentModel;
+using System.Globalization;
+namespace BRIRARIA.InitComponents.MetaComponents.PGModel.Conveter
+{
+    /// <summary>
+    /// MetaInheritor的转换类
+    /// <summary>
+    public class MetaInheritorConverter : ExpandableObjectConverter
+    {
+        /// <summary>
+        /// 重写进行类型转换,返回转换后的数值
+        /// <summary>
+        /// <param name="context"></param>
+        /// <param name="destinationType"></param>
+        /// <returns></returns>
+        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+        {
+            if (destinationType == typeof(MetaInheritorConverter))
+            {
+                return true;
+            }
+            return base.CanConvertTo(context, destinationType);
+        }
+        /// <summary>
+        /// 类型转换,返回转换后的数值
+        /// <summary>
+        /// <param name="context"></param>
+        /// <param name="culture"></param>
+        /// <param name="value"></param>
+        /// <param name="destinationType"></param>
+        /// <returns></returns>
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == typeof(string) && value is MetaInheritorPGModel)
+            {
+                MetaInheritorPGModel mimodel = (MetaInheritorPGModel)value;
+                System.Text.StringBuilder buf = new System.Text.StringBuilder();
+                buf.Append("父类:" + mimodel.FatherClass);
+                buf.Append(",");
+                buf.Append("备注:" + mimodel.Note);
+                return buf.ToString();
+            }
+            return base.ConvertTo(context, culture, value, destinationType);
+        }
+        /// <summary>
+        /// 重载方法，使属性可以被扩展
+        /// <summary>
+        /// <param name="context"></param>
+        /// <param name="sourceType"></param>
+        /// <returns></returns>
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            if (sourceType == typeof(string))
+            {
+                return false;
+            }
+            return base.CanConvertFrom(context, sourceType);
+        }
+    }
+}
