@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BRIRARIA.InitComponents.MetaComponents;
 using BRIRARIA.ToolUtilities;
 using BRIRARIA;
-using BRIRARIA.ObjectModel;
 
 namespace BRIRARIA.InitComponents
 {

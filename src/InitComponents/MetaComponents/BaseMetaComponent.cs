@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BRIRARIA.ToolUtilities;
-using DataBase.SQLObject;
 using BRIRARIA.Framework.DBConnectionManager.SQLObject;
 using System.Data;
 using System.Data.SqlClient;

@@ -4,9 +4,8 @@ using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using Microsoft.Practices.ServiceLocation;
 using System.Drawing.Design;
-using BRIRARIA.InitComponents.MetaComponents.CustomAttribute;
+using BRIRARIA.InitComponents.MetaComponents.PGModel.CustomAttribute;
 using System.Globalization;
 using System.Resources;
 using BRIRARIA.MetaRules.Validators;
@@ -20,7 +19,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
     [TypeConverter(typeof(MetaTableConverter))]
     [DefaultProperty("名称")]
     
-    public class MetaTablePGModel : BRIRARIA.InitComponents.MetaComponents.CustomTypeDescriptor 
+    public class MetaTablePGModel : BRIRARIA.InitComponents.MetaComponents.PGModel.CustomTypeDescriptor 
     {
         long iD = 0;
         [System.ComponentModel.Browsable(false)]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using BRIRARIA.Framework.DBConnectionManager.SQLObject;
 using BRIRARIA.ToolUtilities;
-using BRIRARIA.MetaRules.PopGenModel;
 using BRIRARIA.InitComponents.MetaComponents.PGModel;
 
 namespace BRIRARIA.InitComponents.MetaComponents
