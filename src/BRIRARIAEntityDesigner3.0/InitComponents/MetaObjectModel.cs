@@ -71,7 +71,7 @@ namespace BRIRARIA.InitComponents
 
         public bool ValidModel()
         {
-            bool result = false;
+            bool result = classModel != null && classModel.CheckModelValid();
             return result;
         }
 

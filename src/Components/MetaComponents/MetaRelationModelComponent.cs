@@ -94,6 +94,13 @@ namespace BRIRARIA.InitComponents.MetaComponents
                 nameValue3.Value = this.model.No;
                 parameters.Add(nameValue3);
 
+                //ClassID
+                NameValue nameValue4 = new NameValue();
+                nameValue4.Name = "ClassID";
+                nameValue4.DataType = System.Data.DbType.Int64;
+                nameValue4.Value = this.m_ClassID;
+                parameters.Add(nameValue4);
+
                 //SourceName
                 NameValue nameValue5 = new NameValue();
                 nameValue5.Name = "SourceName";
@@ -168,7 +175,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
                 nameValue5 = new NameValue();
                 nameValue5.Name = "note";
                 nameValue5.DataType = System.Data.DbType.String;
-                nameValue5.Value = this.model.No;
+                nameValue5.Value = this.model.Note;
                 parameters.Add(nameValue5);
 
                 return parameters;

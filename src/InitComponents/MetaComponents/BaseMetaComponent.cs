@@ -228,7 +228,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
             SQLCommandUpdate actionUpdate = new SQLCommandUpdate(new SqlCommand());
             List<NameValue> nameValue = new List<NameValue>();
             List<NameValue> whereNameValue = new List<NameValue>();
-            if (this.TableName.ToUpper().Equals("S_CF_INHERITOR") || this.TableName.ToUpper().Equals("S_TABLE_CLASS"))
+            if (this.TableName.ToUpper().Equals("S_CF_INHERITOR") || this.TableName.ToUpper().Equals("S_CLASS_TABLE"))
             {
                 foreach (NameValue tempNameValue in InsertParameters)
                 {
@@ -448,7 +448,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
         {
             bool label = false;
 
-            SQLCommandUpdate actionUpdate = new SQLCommandUpdate(new SqlCommand());
+            SQLCommandUpdate actionUpdate = this.ConvertToUpdateAction();
 
             label = DBManager.Execute(actionUpdate, out objectID);
             return label;

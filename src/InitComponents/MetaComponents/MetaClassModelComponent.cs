@@ -110,7 +110,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
                 parameter.Add(nameValue);
                 nameValue = new NameValue();
                 nameValue.DataType = System.Data.DbType.String;
-                nameValue.Name = "CheckRuler";
+                nameValue.Name = "ValidRuler";
                 nameValue.Value = model.BaseModel.ValidRuler;
                 parameter.Add(nameValue);
                 nameValue = new NameValue();
