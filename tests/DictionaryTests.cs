@@ -11,7 +11,7 @@ namespace BRIRARIA.InitComponents.Tests
 {
     public class DictionaryTests
     {
-        private static long SaveDictionary(string name, params string[] values)
+        internal static long SaveDictionary(string name, params string[] values)
         {
             MetaStaticDictClassPGModel dictionary = new MetaStaticDictClassPGModel();
             dictionary.Name = name;

@@ -165,7 +165,7 @@ namespace BRIRARIA.InitComponents
         public static MetaStaticDictValuesCollectionPGModel GetStaticDictValuesObject(MainObject dictClassObject)
         {
             MetaStaticDictValuesCollectionPGModel dictValuesModel = new MetaStaticDictValuesCollectionPGModel();
-            List<long> dictValueIDS = DBManager.GetIDSFromTable("S_CF_PROPERTY", "STATICDICTCLASSID=" + dictClassObject["ID"]);
+            List<long> dictValueIDS = DBManager.GetIDSFromTable("S_STATIC_DICTVALUE", "STATICDICTCLASSID=" + dictClassObject["ID"]);
             if (dictValueIDS != null)
             {
                 foreach (var dictValueID in dictValueIDS)
@@ -285,6 +285,108 @@ namespace BRIRARIA.InitComponents
             if (inheritObject["NOTE"] != null)
             {
                 model.Note = inheritObject["NOTE"].ToString();
+            }
+
+            return model;
+        }
+
+        /// <summary>
+        /// 转换S_CF_RELATION为PGModel
+        /// </summary>
+        /// <param name="relationObject"></param>
+        /// <returns></returns>
+        public static MetaRelationPGModel ConvertRelationObjectToPGModel(MainObject relationObject)
+        {
+            MetaRelationPGModel model = new MetaRelationPGModel();
+            model.ID = ValueObject.ToLong(relationObject["ID"]);
+            if (relationObject["CODE"] != null)
+            {
+                model.Code = relationObject["CODE"].ToString();
+            }
+            if (relationObject["NAME"] != null)
+            {
+                model.Name = relationObject["NAME"].ToString();
+            }
+            if (relationObject["NO"] != null)
+            {
+                model.No = ValueObject.ToLong(relationObject["NO"]);
+            }
+            if (relationObject["SOURCENAME"] != null)
+            {
+                model.SourceClass = relationObject["SOURCENAME"].ToString();
+            }
+            if (relationObject["SOURCEPROPERTY"] != null)
+            {
+                model.SourceProperty = relationObject["SOURCEPROPERTY"].ToString();
+            }
+            if (relationObject["DESTNAME"] != null)
+            {
+                model.DestClass = relationObject["DESTNAME"].ToString();
+            }
+            if (relationObject["DESTPROPERTY"] != null)
+            {
+                model.DestProperty = relationObject["DESTPROPERTY"].ToString();
+            }
+            if (relationObject["RELATIONTYPE"] != null)
+            {
+                model.RelationType = relationObject["RELATIONTYPE"].ToString();
+            }
+            if (relationObject["SOURCEFIELD"] != null)
+            {
+                model.SourceField = relationObject["SOURCEFIELD"].ToString();
+            }
+            if (relationObject["RELATIONTABLE"] != null)
+            {
+                model.DestRelationTable = relationObject["RELATIONTABLE"].ToString();
+            }
+            if (relationObject["RELATIONFIELD"] != null)
+            {
+                model.DestRelationField = relationObject["RELATIONFIELD"].ToString();
+            }
+            if (relationObject["NOTE"] != null)
+            {
+                model.Note = relationObject["NOTE"].ToString();
+            }
+
+            return model;
+        }
+
+        /// <summary>
+        /// 转换S_CF_METHOD为PGModel
+        /// </summary>
+        /// <param name="methodObject"></param>
+        /// <returns></returns>
+        public static MetaMethodPGModel ConvertMethodObjectToPGModel(MainObject methodObject)
+        {
+            MetaMethodPGModel model = new MetaMethodPGModel();
+            model.ID = ValueObject.ToLong(methodObject["ID"]);
+            if (methodObject["CODE"] != null)
+            {
+                model.Code = methodObject["CODE"].ToString();
+            }
+            if (methodObject["NAME"] != null)
+            {
+                model.Name = methodObject["NAME"].ToString();
+            }
+            if (methodObject["CLASSID"] != null)
+            {
+                model.ClassID = methodObject["CLASSID"].ToString();
+            }
+            if (methodObject["METHODTYPE"] != null)
+            {
+                model.MethodType = methodObject["METHODTYPE"].ToString();
+            }
+            if (methodObject["PARAMETER"] != null)
+            {
+                model.ParameterName = methodObject["PARAMETER"].ToString();
+            }
+            if (methodObject["KINDVALUE"] != null)
+            {
+                model.ParameterType = methodObject["KINDVALUE"].ToString();
+            }
+            if (methodObject["NOTE"] != null)
+            {
+                model.Note = methodObject["NOTE"].ToString();
             }
 
             return model;
@@ -752,7 +854,7 @@ namespace BRIRARIA.InitComponents
             relationObject["DESTCLASS"] = model.DestClass;
             relationObject["DESTPROPERTY"] = model.DestProperty;
             relationObject["RELATIONTYPE"] = model.RelationType;
-            relationObject["RELATIONTABLE"] = model.DestRelationField;
+            relationObject["RELATIONTABLE"] = model.DestRelationTable;
             relationObject["RELATIONFIELD"] = model.DestRelationField;
             relationObject["NOTE"] = model.Note;
             return relationObject;
@@ -1024,7 +1126,14 @@ namespace BRIRARIA.InitComponents
 
         private static MetaMethodPGModel GetMethodObjectOfClass(MetaBasePGModel baseModel)
         {
-            return null;
+            MetaMethodPGModel methodModel = null;
+            ObjectSet objSetMethods = new ObjectSet(" FROM EntityMethod WHERE CLASSID=" + baseModel.ID);
+            List<MainObject> objMethods = objSetMethods.List();
+            if (objMethods != null && objMethods.Count == 1)
+            {
+                methodModel = ConvertMethodObjectToPGModel(objMethods[0]);
+            }
+            return methodModel;
         }
 
         private static MetaPropertiesCollectionPGModel GetPropertiesObjectOfClass(MetaBasePGModel baseModel)
@@ -1065,7 +1174,14 @@ namespace BRIRARIA.InitComponents
 
         private static MetaRelationPGModel GetRelationObjectOfClass(MetaBasePGModel baseModel)
         {
-            return null;
+            MetaRelationPGModel relationModel = null;
+            ObjectSet objSetRelations = new ObjectSet(" FROM EntityRelation WHERE CLASSID=" + baseModel.ID);
+            List<MainObject> objRelations = objSetRelations.List();
+            if (objRelations != null && objRelations.Count == 1)
+            {
+                relationModel = ConvertRelationObjectToPGModel(objRelations[0]);
+            }
+            return relationModel;
         }
 
         private static MetaInheritorPGModel GetInheritorObjectOfClass(MetaBasePGModel baseModel)
