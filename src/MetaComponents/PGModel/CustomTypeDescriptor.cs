@@ -107,9 +107,10 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                 {
                     pdcSorted.Add(tmpPSM.Pd);
                 }
+                properties = pdcSorted;
             }
             //返回属性的集合
-            return pdcSorted;
+            return properties;
         }
 
         public PropertyDescriptorCollection GetProperties()
@@ -120,7 +121,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
             if (properties == null)
             {
-                PropertyDescriptorCollection pdc = TypeDescriptor.GetProperties(this);
+                PropertyDescriptorCollection pdc = TypeDescriptor.GetProperties(this, true);
                 properties = new PropertyDescriptorCollection(null);
                 foreach (PropertyDescriptor pd in pdc)
                 {
@@ -155,8 +156,9 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                 {
                     pdcSorted.Add(tmpPSM.Pd);
                 }
+                properties = pdcSorted;
             }
-            return pdcSorted;
+            return properties;
         }
     }
 }
