@@ -47,7 +47,7 @@ namespace BRIRARIA.ToolUtilities
         /// <summary>
         /// 连接串：环境变量 BRIRARIA_DB，缺省连本机
         /// </summary>
-        public static string ConnectionString
+        private static string ConnectionString
         {
             get
             {
