@@ -63,23 +63,10 @@ namespace Microsoft.Practices.EnterpriseLibrary.Validation
         }
 
         public abstract void DoValidate(object objectToValidate, object currentTarget, string key, ValidationResults validationResults);
-    }
 
-    /// <summary>
-    /// 某类型的校验器：读该类型的校验特性
-    /// </summary>
-    public class Validator<T> : Validator
-    {
-        public ValidationResults Validate(T target)
-        {
-            return base.Validate(target);
-        }
-
-        public override void DoValidate(object objectToValidate, object currentTarget, string key, ValidationResults validationResults)
-        {
-            ValidateType(typeof(T), objectToValidate, validationResults);
-        }
-
+        /// <summary>
+        /// 按类型上的校验特性校验对象
+        /// </summary>
         internal static void ValidateType(Type type, object target, ValidationResults results)
         {
             foreach (ValidatorAttribute attribute in type.GetCustomAttributes(typeof(ValidatorAttribute), true))
@@ -117,6 +104,22 @@ namespace Microsoft.Practices.EnterpriseLibrary.Validation
                     }
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// 某类型的校验器：读该类型的校验特性
+    /// </summary>
+    public class Validator<T> : Validator
+    {
+        public ValidationResults Validate(T target)
+        {
+            return base.Validate(target);
+        }
+
+        public override void DoValidate(object objectToValidate, object currentTarget, string key, ValidationResults validationResults)
+        {
+            ValidateType(typeof(T), objectToValidate, validationResults);
         }
     }
 
@@ -241,7 +244,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Validation.Validators
                 return;
             }
             ValidationResults nested = new ValidationResults();
-            Validator<object>.ValidateType(objectToValidate.GetType(), objectToValidate, nested);
+            Validator.ValidateType(objectToValidate.GetType(), objectToValidate, nested);
             if (!nested.IsValid)
             {
                 validationResults.AddResult(new ValidationResult(this.MessageTemplate, currentTarget, key, null, null));

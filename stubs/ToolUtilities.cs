@@ -184,7 +184,7 @@ namespace BRIRARIA.ToolUtilities
             {
                 return null;
             }
-            long prefix = (max.Count > 0 ? max[0] / 1000000000000L : 100000) + 1;
+            long prefix = max[0] / 1000000000000L + 1;
             NewIDSpace space = new NewIDSpace();
             space.MinValue = prefix * 1000000000000L + 1;
             space.MaxValue = prefix * 1000000000000L + 999999999999L;

@@ -91,8 +91,9 @@ namespace BRIRARIA.InitComponents.Tests
             MainObject baseObject = MetaClassManager.ConvertPGModelToBaseModelObject(pg.BaseModel, 42);
             Assert.Equal(42L, baseObject["IDSPACEID"]);
             Assert.Equal("rule-Convert", baseObject["VALIDRULER"]);
-            Assert.Equal("P1", MetaClassManager.ConvertPGModelToPropertyObject(7, "t_convert", pg.PropertyModel[0])["CODE"]);
-            Assert.Equal("T_CONVERT", MetaClassManager.ConvertPGModelToPropertyObject(7, "t_convert", pg.PropertyModel[0])["TABLENAME"]);
+            MainObject property = MetaClassManager.ConvertPGModelToPropertyObject(7, "t_convert", pg.PropertyModel[0]);
+            Assert.Equal("P1", property["CODE"]);
+            Assert.Equal("T_CONVERT", property["TABLENAME"]);
             Assert.Equal("T_T_Convert", MetaClassManager.ConvertPGModelToTableObject(pg.TableModel)["NAME"]);
             Assert.Equal(9L, MetaClassManager.ConvertPGModelToFieldObject(9, pg.FieldModel[0])["TABLEID"]);
             Assert.Equal(100002000000000003, MetaClassManager.ConvertPGModelToInheritObject(pg.InheritorModel, 1)["PARENTID"]);
