@@ -55,6 +55,27 @@ namespace BRIRARIA.InitComponents.Tests
         }
 
         [Fact]
+        public void SaveModelAndDeleteModelReportAnEarlierFailure()
+        {
+            MetaClassPGModel taken = Design.NewClass("TakenSpace");
+            taken.IDSpaceModel.Name = "ID空间";
+            Assert.False(Design.Components(taken).SaveModel());
+
+            MetaObjectModel model = Design.Components(Design.NewClass("KeptSpace"));
+            Assert.True(model.SaveModel());
+            DBManager.Query("CREATE TRIGGER keep_idspace BEFORE DELETE ON S_CF_IDSpace FOR EACH ROW SIGNAL SQLSTATE '45000'", null);
+            try
+            {
+                Assert.False(model.DeleteModel());
+            }
+            finally
+            {
+                DBManager.Query("DROP TRIGGER keep_idspace", null);
+            }
+            Assert.Equal(0, Design.Count("SELECT COUNT(*) FROM S_CF_Field WHERE TABLEID=" + model.TableModel.ID));
+        }
+
+        [Fact]
         public void UpdateObjectWritesNewValuesOverTheSavedRow()
         {
             MetaTablePGModel table = MetaClassManager.LoadDefaultDataOfTableObject();
@@ -152,7 +173,9 @@ namespace BRIRARIA.InitComponents.Tests
             MetaTablePGModel table = MetaClassManager.LoadDefaultDataOfTableObject();
             table.Name = "T_TWICE";
             long id;
-            Assert.True(new MetaTableModelComponent(table, 3, null).SaveObject(out id));
+            MetaTableModelComponent first = new MetaTableModelComponent(table, 3, null);
+            Assert.True(first.SaveObject(out id));
+            Assert.Equal(first.ID, id);
             Assert.False(new MetaTableModelComponent(table, 4, null).SaveObject(out id));
             Assert.Equal(1, Design.Count("SELECT COUNT(*) FROM S_CF_Table WHERE NAME='T_TWICE'"));
 

@@ -25,7 +25,7 @@ namespace BRIRARIA.InitComponents.Tests
                 value.Name = values[i];
                 value.Code = "value" + (i + 1);
                 value.No = i + 1;
-                new StaticDictionaryValueComponent(value, 0, classComponent.ID).SaveObject(out affected);
+                Assert.True(new StaticDictionaryValueComponent(value, 0, classComponent.ID).SaveObject(out affected));
             }
             return classComponent.ID;
         }

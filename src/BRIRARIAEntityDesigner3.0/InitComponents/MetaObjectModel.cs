@@ -81,22 +81,22 @@ namespace BRIRARIA.InitComponents
         /// <returns></returns>
         public bool SaveModel()
         { 
-            bool result=false;
+            bool result=true;
             long id;
             if (idSpaceModel != null)
             {
-                result=idSpaceModel.SaveObject(out id);
+                result &= idSpaceModel.SaveObject(out id);
             }
-            result=classModel.SaveObject(out id);
+            result &= classModel.SaveObject(out id);
             if(inheritorModel!=null)
             {
-               result=inheritorModel.SaveObject(out id);
+               result &= inheritorModel.SaveObject(out id);
             }
             if (relationModel != null)
             {
                 foreach (MetaRelationModelComponent m in relationModel)
                 {
-                    result = m.SaveObject(out id);
+                    result &= m.SaveObject(out id);
                 }
             }
             if (propertyModel != null)
@@ -104,72 +104,72 @@ namespace BRIRARIA.InitComponents
                 foreach (MetaPropertyModelComponent m in propertyModel.Properties)
                 {
                     m.ID = m.GetAssignedID();
-                    result = m.SaveObject(out id);
+                    result &= m.SaveObject(out id);
                 }
             }
             if (methodModel != null)
             {
                 foreach (MetaMethodModelComponent m in methodModel)
                 {
-                    result = m.SaveObject(out id);
+                    result &= m.SaveObject(out id);
                 }
             }
             if (tableModel != null)
             {
-                result=tableModel.SaveObject(out id);
+                result &= tableModel.SaveObject(out id);
             }
             if (fieldModel != null)
             {
                 foreach (MetaFieldModelComponent m in fieldModel.Fields)
                 {
                     m.ID = m.GetAssignedID();
-                    result = m.SaveObject(out id);
+                    result &= m.SaveObject(out id);
                 }
             }
             return result;
         }
         public bool DeleteModel()
         {
-            bool result = false;
+            bool result = true;
             if (idSpaceModel != null)
             {
-                result = Modal.DefaultModal.GetObject(idSpaceModel.ID).Delete();
+                result &= Modal.DefaultModal.GetObject(idSpaceModel.ID).Delete();
             }
-            result = Modal.DefaultModal.GetObject(classModel.ID).Delete();
+            result &= Modal.DefaultModal.GetObject(classModel.ID).Delete();
             if (inheritorModel != null)
             {
-                result = Modal.DefaultModal.GetObject(inheritorModel.ID).Delete();
+                result &= Modal.DefaultModal.GetObject(inheritorModel.ID).Delete();
             }
             if (relationModel != null)
             {
                 foreach (MetaRelationModelComponent m in relationModel)
                 {
-                    result = Modal.DefaultModal.GetObject(m.ID).Delete();
+                    result &= Modal.DefaultModal.GetObject(m.ID).Delete();
                 }
             }
             if (propertyModel != null)
             {
                 foreach (MetaPropertyModelComponent m in propertyModel.Properties)
                 {
-                    result = Modal.DefaultModal.GetObject(m.ID).Delete();
+                    result &= Modal.DefaultModal.GetObject(m.ID).Delete();
                 }
             }
             if (methodModel != null)
             {
                 foreach (MetaMethodModelComponent m in methodModel)
                 {
-                    result = Modal.DefaultModal.GetObject(m.ID).Delete();
+                    result &= Modal.DefaultModal.GetObject(m.ID).Delete();
                 }
             }
             if (tableModel != null)
             {
-                result = Modal.DefaultModal.GetObject(tableModel.ID).Delete();
+                result &= Modal.DefaultModal.GetObject(tableModel.ID).Delete();
             }
             if (fieldModel != null)
             {
                 foreach (MetaFieldModelComponent m in fieldModel.Fields)
                 {
-                    result = Modal.DefaultModal.GetObject(m.ID).Delete();
+                    result &= Modal.DefaultModal.GetObject(m.ID).Delete();
                 }
             }
             return result;

@@ -386,9 +386,10 @@ namespace BRIRARIA.InitComponents.MetaComponents
 
                 if (result)
                 {
+                    long affectedCount;
                     if (HaveIDSpace)
                     {
-                        bool flag = this.RefreshAssignID(objectID, out objectID);
+                        bool flag = this.RefreshAssignID(objectID, out affectedCount);
                         if (flag)
                         {
                             label = AfterInsert();
@@ -396,13 +397,16 @@ namespace BRIRARIA.InitComponents.MetaComponents
                     }
                     else if (!HaveIDSpace && this.ClassType == DictClassType.StructureEntity)
                     {
-                        bool flag = this.RefreshAssignID(objectID, out objectID);
+                        bool flag = this.RefreshAssignID(objectID, out affectedCount);
                         if (flag)
                         {
                             label = AfterInsert();
                         }
                     }
-                    
+                    else
+                    {
+                        label = AfterInsert();
+                    }
                 }
             }
             return label;
