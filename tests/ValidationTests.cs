@@ -1,4 +1,5 @@
 using BRIRARIA.InitComponents.MetaComponents.PGModel;
+using BRIRARIA.ToolUtilities;
 using Xunit;
 
 namespace BRIRARIA.InitComponents.Tests
@@ -120,9 +121,10 @@ namespace BRIRARIA.InitComponents.Tests
             value.Name = "值";
             value.Code = "VALUE";
             Assert.True(value.Validate(out message), message);
-            value.Code = "DATATYPE";
+            value.Name = "是";
+            value.Code = "YES";
             value.No = 0;
-            AssertFailsWith(value.Validate(out message), message, "静态字典值校验存在问题：", "【静态字典值】编码：“DATATYPE”已经存在", "【序号】：值必须在（1-9999）之间！");
+            AssertFailsWith(value.Validate(out message), message, "静态字典值校验存在问题：", "【静态字典值】编码：“YES”已经存在", "【静态字典值】名称：“是”已经存在", "【序号】：值必须在（1-9999）之间！");
         }
 
         [Fact]
@@ -196,6 +198,8 @@ namespace BRIRARIA.InitComponents.Tests
             AssertFailsWith(IDSpace(min + 10, min + 5, min + 7).Validate(out message), message, "ID空间校验存在问题：", "【最大值、最小值、当前值】：最大值不能小于最小值！");
             AssertFailsWith(IDSpace(min + 10, min + 20, min + 5).Validate(out message), message, "ID空间校验存在问题：", "【最大值、最小值、当前值】：当前值必须在（" + (min + 10) + "-" + (min + 20) + "）之间！");
             AssertFailsWith(IDSpace(100002000000000001, 100002999999999999, 100002000000000001).Validate(out message), message, "ID空间校验存在问题：", "【最大值、最小值、当前值】：与现有的ID空间重复");
+            MetaIDSpacePGModel saved = MetaClassManager.ConvertIdSpaceObjectToPGModel(Modal.DefaultModal.GetObject(100001000000000001));
+            Assert.True(saved.Validate(out message), message);
         }
     }
 }

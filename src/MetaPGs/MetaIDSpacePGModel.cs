@@ -209,7 +209,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                         if (minValue.ToLong() >= currentValue.ToLong() && minValue.ToLong() <= maxValue.ToLong())
                         {
                             string prefix = metaIDMinValue.ToString().Substring(0, 6);
-                            List<long> metaIDs = DBManager.GetIDSBySql("SELECT ID FROM S_CF_IDSPACE WHERE MINVALUE LIKE '" + prefix + "%'");
+                            List<long> metaIDs = DBManager.GetIDSBySql("SELECT ID FROM S_CF_IDSPACE WHERE MINVALUE LIKE '" + prefix + "%' AND ID<>" + iD);
                             if (metaIDs != null && metaIDs.Count > 0)
                             {
                                 string message = string.Format("【最大值、最小值、当前值】：与现有的ID空间重复，请重新设置！");

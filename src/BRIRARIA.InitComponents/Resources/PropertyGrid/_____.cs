@@ -531,7 +531,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private string code;
 
         [Category("标识"), Description("编码"), DefaultValue(""),
-        ChineseTitleAttribute("编码"), UniqueValidator("静态字典值", "编码", "Code", "S_Static_DictClass"),
+        ChineseTitleAttribute("编码"), UniqueValidator("静态字典值", "编码", "Code", "S_Static_DictValue"),
         Order(2), ReadOnly(false), Browsable(true)]
         public string Code
         {
@@ -543,7 +543,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private string name;
 
         [Category("标识"), Description("名称"), DefaultValue(""),
-        ChineseTitleAttribute("名称"), UniqueValidator("静态字典值", "编码", "Code", "S_Static_DictClass"),
+        ChineseTitleAttribute("名称"), UniqueValidator("静态字典值", "名称", "Name", "S_Static_DictValue"),
         Order(1), ReadOnly(false), Browsable(true)]
         public string Name
         {
