@@ -100,6 +100,8 @@ namespace BRIRARIA.InitComponents.Tests
                 Assert.StartsWith("编码:RED,名称:红,", Text(Row(values, "红")));
             }
             Assert.Equal("ID", TypeDescriptor.GetProperties(new MetaBasePGModel())[11].Name);
+            Assert.Empty(TypeDescriptor.GetEvents(model));
+            Assert.Empty(TypeDescriptor.GetEvents(model, new Attribute[0]));
         }
 
         [Fact]
@@ -117,6 +119,8 @@ namespace BRIRARIA.InitComponents.Tests
             Assert.Contains("数据类型", new StaticDictClassDropdownConverter().GetStandardValues(null).Cast<string>());
             Assert.Equal(new[] { "抽象类(100009100001000001)", "实体类(100009100001000002)" }, new DropdownStringConverter().GetStandardValues(null).Cast<string>());
             Assert.Equal("否", new YesNoDropdownConverter().ConvertToString(100009100002000002L));
+            Assert.Equal("是", new YesNoDropdownConverter()._hash[100009100002000001L]);
+            Assert.Equal(3L, TypeDescriptor.GetProperties(typeof(MetaClassTablePGModel))["No"].Converter.ConvertFrom("3"));
 
             MetaPropertyPGModel model = MetaClassManager.LoadDefaultDataOfPropertyObject(0);
             PropertyDescriptor dataType = ((ICustomTypeDescriptor)model).GetProperties(new Attribute[0])["DataType"];

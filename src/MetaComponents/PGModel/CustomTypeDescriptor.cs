@@ -49,13 +49,13 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         public EventDescriptorCollection GetEvents(Attribute[] attributes)
         {
             if (attributes != null)
-                return TypeDescriptor.GetEvents(this, attributes);
+                return TypeDescriptor.GetEvents(this, attributes, true);
             else return null;
         }
 
         public EventDescriptorCollection GetEvents()
         {
-            return TypeDescriptor.GetEvents(this);
+            return TypeDescriptor.GetEvents(this, true);
         }
 
         public object GetPropertyOwner(PropertyDescriptor pd)

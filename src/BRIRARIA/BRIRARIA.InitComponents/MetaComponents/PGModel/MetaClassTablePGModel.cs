@@ -58,7 +58,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         [DefaultValue("")]
         [Category("基本属性"), Description("序号")]
         [ChineseTitle("序号"), Order(11)]
-        [TypeConverter(typeof(ClassTypeDropdownConverter))]
+        [TypeConverter(typeof(Int64Converter))]
         /// <summary>
         /// 序号
         /// </summary>

@@ -27,6 +27,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 					DropdownObject ddObj = new DropdownObject();
 					ddObj.Name = dr["NAME"].ToString();
 					ddObj.Tag = long.Parse(dr["ID"].ToString());
+					_hash.Add(ddObj.Tag, ddObj.Name);
 					_list.Add(ddObj);
 				}
 			}
