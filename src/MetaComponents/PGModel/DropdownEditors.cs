@@ -68,7 +68,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                     {
                         things.Add(name, (int)Enum.Parse(t, name));
                     }
-                    OblaBex.MetaData.EntityProperty.ByteValueEditor editor = new OblaBex.MetaData.EntityProperty.ByteValueEditor(iws, Int32.Parse(value.ToString()));
+                    BRIRARIA.MetaData.EntityProperty.ByteValueEditor editor = new BRIRARIA.MetaData.EntityProperty.ByteValueEditor(iws, Int32.Parse(value.ToString()));
                     editor.ValueItems = things;
                     editor.PrepareValues();
                     iws.DropDownControl(editor);
@@ -112,7 +112,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                     {
                         things.Add(name, (int)Enum.Parse(t, name));
                     }
-                    OblaBex.MetaData.EntityProperty.ByteValueEditor editor = new OblaBex.MetaData.EntityProperty.ByteValueEditor(iws, Int32.Parse(value.ToString()));
+                    BRIRARIA.MetaData.EntityProperty.ByteValueEditor editor = new BRIRARIA.MetaData.EntityProperty.ByteValueEditor(iws, Int32.Parse(value.ToString()));
                     editor.ValueItems = things;
                     editor.PrepareValues();
                     iws.DropDownControl(editor);

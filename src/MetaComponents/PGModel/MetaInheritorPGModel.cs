@@ -1,4 +1,4 @@
-using BRIRARIA.InitComponents.MetaComponents.PGModel.Conveter;
+using BRIRARIA.InitComponents.MetaComponents.PGModel.Converter;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using System.ComponentModel;

@@ -10,7 +10,6 @@ using System.Globalization;
 using System.Resources;
 using BRIRARIA.MetaRules.Validators;
 using BRIRARIA.MetaRules;
-using OblaBex.MetaData.EntityProperty;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms.Design;
 using System.Drawing.Design;
 using System.ComponentModel;
 using BRIRARIA.MetaData.EntityProperty;
-using OblaBex.MetaData.EntityProperty;
 
 namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 {

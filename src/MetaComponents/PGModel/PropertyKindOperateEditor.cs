@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
 using BRIRARIA.MetaData.EntityProperty;
-using OblaBex.MetaData.EntityProperty;
 using System.ComponentModel;
 
 namespace BRIRARIA.InitComponents.MetaComponents.PGModel

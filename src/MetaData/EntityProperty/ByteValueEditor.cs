@@ -4,7 +4,7 @@ using System;
 using System.Drawing.Design;
 using System.Windows.Forms;
 
-namespace OblaBex.MetaData.EntityProperty
+namespace BRIRARIA.MetaData.EntityProperty
 {
     public class ByteValueEditor : UserControl
     {

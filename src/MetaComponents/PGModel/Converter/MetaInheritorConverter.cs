@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.ComponentModel;
 using System.Globalization;
-namespace BRIRARIA.InitComponents.MetaComponents.PGModel.Conveter
+namespace BRIRARIA.InitComponents.MetaComponents.PGModel.Converter
 {
     /// <summary>
     /// MetaInheritor的转换类
