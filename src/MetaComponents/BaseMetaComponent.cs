@@ -102,27 +102,27 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         public long GetAssignedID()
         {
-            long label = 0;
+            long assignedID = 0;
 
             //通过最大ID方式获取
             if (!this.HaveIDSpace && this.ClassType == DictClassType.SiStructureEntity)
             {
-                label = this.GetMaxID();
+                assignedID = this.GetMaxID();
             }
             else if (!this.HaveIDSpace && this.ClassType == DictClassType.StructureEntity)
             {
-                label = this.GetAssignedIDFromIDSpace();
+                assignedID = this.GetAssignedIDFromIDSpace();
             }
             else if (this.HaveIDSpace && this.FindIDSpace() == false)
             {
-                label = this.GetMaxID();
+                assignedID = this.GetMaxID();
             }
             else if (this.HaveIDSpace && this.FindIDSpace())
             {
-                label = this.GetAssignedIDFromIDSpace();
+                assignedID = this.GetAssignedIDFromIDSpace();
             }
             
-            return label;
+            return assignedID;
         }
         /// <summary>
         /// 根据数据库中的最大值获取ID值
@@ -130,22 +130,22 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         protected Int64 GetMaxID()
         {
-            Int64 label = this.FirstID;
-            DataTable e = new DataTable();
-            e = DBManager.Query("SELECT COUNT(*) AS ID FROM " + this.TableName, this.TableName);
+            Int64 nextID = this.FirstID;
+            DataTable table = new DataTable();
+            table = DBManager.Query("SELECT COUNT(*) AS ID FROM " + this.TableName, this.TableName);
 
-            if (!(e != null && e.Rows[0]["ID"] != null) || e.Rows[0]["ID"].ToString().Equals("0"))
+            if (!(table != null && table.Rows[0]["ID"] != null) || table.Rows[0]["ID"].ToString().Equals("0"))
             {
-                return label;
+                return nextID;
             }
 
-            e = DBManager.Query("SELECT MAX(ID) AS ID FROM " + this.TableName, this.TableName);
-            if (e != null && e.Rows[0]["ID"] != null && e.Rows[0]["ID"].ToString().Length > 0)
+            table = DBManager.Query("SELECT MAX(ID) AS ID FROM " + this.TableName, this.TableName);
+            if (table != null && table.Rows[0]["ID"] != null && table.Rows[0]["ID"].ToString().Length > 0)
             {
-                label = Int64.Parse(e.Rows[0]["ID"].ToString()) + 1;
+                nextID = Int64.Parse(table.Rows[0]["ID"].ToString()) + 1;
             }
 
-            return label;
+            return nextID;
         }
         /// <summary>
         /// 判断是否有给定的ID空间
@@ -153,13 +153,13 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         protected bool FindIDSpace()
         {
-            bool label = false;
+            bool found = false;
             DataTable table = DBManager.Query("SELECT COUNT(*) AS A FROM S_CF_IDSpace  WHERE NAME='" + (this.IDSpaceName ?? "").Replace("'", "''") + "'", TableName);
             if (table != null && table.Rows.Count == 1 && !(table.Rows[0]["A"].ToString() == "") && Int64.Parse(table.Rows[0]["A"].ToString()).Equals(1))
             {
-                label = true;
+                found = true;
             }
-            return label;
+            return found;
         }
         /// <summary>
         /// 根据对象ID获取对象所属的一个ID空间可分配的ID值
@@ -168,7 +168,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         public long GetAssignedID(long classID)
         {
-            long label = 0;
+            long nextID = 0;
             
             SQLCommandSelect sqlCmd = new SQLCommandSelect(new SqlCommand());
             sqlCmd.AddTable("S_CF_IDSpace");
@@ -189,9 +189,9 @@ namespace BRIRARIA.InitComponents.MetaComponents
                 {
                     step_value = long.Parse(table.Rows[0]["Step"].ToString());
                 }
-                label = iid + step_value;
+                nextID = iid + step_value;
             }
-            return label;
+            return nextID;
         }
         private Int64 GetAssignedIDFromIDSpace()
         {
@@ -281,7 +281,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         protected bool HaveThisData()
         {
-            bool label = false;
+            bool exists = false;
             if (this.TableName.ToUpper() == "S_CF_PROPERTY" || this.TableName.ToUpper() == "S_CF_FIELD")
             {
                 /**属性和字段不存储**/
@@ -308,43 +308,43 @@ namespace BRIRARIA.InitComponents.MetaComponents
             if (table != null && table.Rows != null && table.Rows.Count == 1 && table.Rows[0]["NUM"].ToString() == "1")
             {
                 //这表示数据已存在
-                label = true;
+                exists = true;
             }
 
-            return label;
+            return exists;
         }
 
         private string GetKeyValueFromInsertParameters()
         {
-            string label = "";
+            string keyValue = "";
             
-            string inheritor = "";
+            string keyColumn = "";
             
             if (this.TableName.ToUpper().Equals("S_CF_INHERITOR") || this.TableName.ToUpper().Equals("S_CLASS_TABLE"))
             {
-                inheritor = "CLASSID";
+                keyColumn = "CLASSID";
                 foreach (NameValue value in InsertParameters)
                 {
-                    if (value.Name.ToUpper().Equals(inheritor))
+                    if (value.Name.ToUpper().Equals(keyColumn))
                     {
-                        label = value.Value.ToString();
+                        keyValue = value.Value.ToString();
                         break;
                     }
                 }
             }
             else
             {
-                inheritor = "NAME";
+                keyColumn = "NAME";
                 foreach (NameValue value in InsertParameters)
                 {
-                    if (value.Name.ToUpper().Equals(inheritor))
+                    if (value.Name.ToUpper().Equals(keyColumn))
                     {
-                        label = value.Value.ToString();
+                        keyValue = value.Value.ToString();
                         break;
                     }
                 }
             }
-            return label;
+            return keyValue;
         }
 
         /// <summary>
@@ -354,13 +354,13 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         public bool SaveObject(out long objectID)
         {
-            bool label = false;
+            bool result = false;
             objectID = 0;
             if (this.BeforeInsert())
             {
                 if (HaveThisData())
                 {
-                    return label;
+                    return result;
                 }
 
                 SQLCommandInsert actionInsert = new SQLCommandInsert(new SqlCommand());
@@ -381,44 +381,44 @@ namespace BRIRARIA.InitComponents.MetaComponents
                     actionInsert.AddSetValue(tempNameValue);
                 }
                
-                bool result = false;
-                result = DBManager.Execute(actionInsert, out objectID);
+                bool inserted = false;
+                inserted = DBManager.Execute(actionInsert, out objectID);
 
-                if (result)
+                if (inserted)
                 {
                     long affectedCount;
                     if (HaveIDSpace)
                     {
-                        bool flag = this.RefreshAssignID(objectID, out affectedCount);
-                        if (flag)
+                        bool refreshed = this.RefreshAssignID(objectID, out affectedCount);
+                        if (refreshed)
                         {
-                            label = AfterInsert();
+                            result = AfterInsert();
                         }
                     }
                     else if (!HaveIDSpace && this.ClassType == DictClassType.StructureEntity)
                     {
-                        bool flag = this.RefreshAssignID(objectID, out affectedCount);
-                        if (flag)
+                        bool refreshed = this.RefreshAssignID(objectID, out affectedCount);
+                        if (refreshed)
                         {
-                            label = AfterInsert();
+                            result = AfterInsert();
                         }
                     }
                     else
                     {
-                        label = AfterInsert();
+                        result = AfterInsert();
                     }
                 }
             }
-            return label;
+            return result;
         }
         /// <summary>
         /// 刷新ID分配空间的当前值
         /// </summary>
         /// <param name="objectID"></param>
         /// <returns></returns>
-        protected bool RefreshAssignID(long objectID, out long affectdID)
+        protected bool RefreshAssignID(long objectID, out long affectedCount)
         {
-            bool label = false;
+            bool result = false;
             if (objectID == 0)
             {
                 throw (new Exception("当前可分配的ID值不能为0！"));
@@ -439,9 +439,9 @@ namespace BRIRARIA.InitComponents.MetaComponents
             nameValue.Value = IDSpaceName;
             updateCMD.AddWhere(nameValue);
 
-            label = DBManager.Execute(updateCMD, out affectdID);
+            result = DBManager.Execute(updateCMD, out affectedCount);
 
-            return label;
+            return result;
         }
         /// <summary>
         /// 更新数据库信息
@@ -450,12 +450,12 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         public bool UpdateObject(out long objectID)
         {
-            bool label = false;
+            bool result = false;
 
             SQLCommandUpdate actionUpdate = this.ConvertToUpdateAction();
 
-            label = DBManager.Execute(actionUpdate, out objectID);
-            return label;
+            result = DBManager.Execute(actionUpdate, out objectID);
+            return result;
         }
         /// <summary>
         /// 删除数据库中某条记录
@@ -465,7 +465,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         public bool DeleteObject(long objectID,out long objectSourceID)
         {
-            bool label = false;
+            bool result = false;
             SQLCommandDelete actionDelete = new SQLCommandDelete(new SqlCommand());
             actionDelete.AddTable(this.TableName);
             NameValue nv = new NameValue();
@@ -474,9 +474,9 @@ namespace BRIRARIA.InitComponents.MetaComponents
             nv.Value = objectID;
             actionDelete.AddWhere(nv);
 
-            label =DBManager.Execute(actionDelete, out objectSourceID);
+            result =DBManager.Execute(actionDelete, out objectSourceID);
 
-            return label;
+            return result;
         }
     }
 }

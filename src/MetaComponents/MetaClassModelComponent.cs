@@ -16,10 +16,10 @@ namespace BRIRARIA.InitComponents.MetaComponents
             model = pg_model;
             this.m_IDSpace = pgIDSpace;
             
-            long label = DBManager.GetClassIDByName(pg_model.BaseModel.Name, "S_CF_CLASS");
-            if (label > 0)
+            long classID = DBManager.GetClassIDByName(pg_model.BaseModel.Name, "S_CF_CLASS");
+            if (classID > 0)
             {
-                this.ID = label;
+                this.ID = classID;
             }
             else
             {

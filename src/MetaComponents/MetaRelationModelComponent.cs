@@ -18,10 +18,10 @@ namespace BRIRARIA.InitComponents.MetaComponents
             this.m_ClassID = classID;
             this.model = pgModel;
 
-            List<long> listProperty = DBManager.GetIDSBySql("SELECT ID FROM S_CF_RELATION WHERE CLASSID=" + classID + " AND NAME='" + (pgModel.Name ?? "").Replace("'", "''") + "'");
-            if (listProperty != null && listProperty.Count == 1 && listProperty[0] > 0)
+            List<long> ids = DBManager.GetIDSBySql("SELECT ID FROM S_CF_RELATION WHERE CLASSID=" + classID + " AND NAME='" + (pgModel.Name ?? "").Replace("'", "''") + "'");
+            if (ids != null && ids.Count == 1 && ids[0] > 0)
             {
-                this.ID = listProperty[0];
+                this.ID = ids[0];
             }
             else
             {

@@ -17,10 +17,10 @@ namespace BRIRARIA.InitComponents.MetaComponents
             this.m_ClassID = classID;
             this.m_Model = pgModel;
 
-            List<long> listProperty = DBManager.GetIDSBySql("SELECT ID FROM S_STATIC_DICTCLASS WHERE NAME='" + (pgModel.Name ?? "").Replace("'", "''") + "'");
-            if (listProperty != null && listProperty.Count == 1 && listProperty[0] > 0)
+            List<long> ids = DBManager.GetIDSBySql("SELECT ID FROM S_STATIC_DICTCLASS WHERE NAME='" + (pgModel.Name ?? "").Replace("'", "''") + "'");
+            if (ids != null && ids.Count == 1 && ids[0] > 0)
             {
-                this.ID = listProperty[0];
+                this.ID = ids[0];
             }
             else
             {

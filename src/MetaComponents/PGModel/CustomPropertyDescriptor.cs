@@ -58,22 +58,22 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         {
             get
             {
-                string tmp = "";
-                foreach (Attribute var in m_pd.Attributes)
+                string title = "";
+                foreach (Attribute attribute in m_pd.Attributes)
                 {
-                    if (var is ChineseTitleAttribute)
+                    if (attribute is ChineseTitleAttribute)
                     {
-                        tmp = var.ToString();
+                        title = attribute.ToString();
                         break;
                     }
                 }
 
-                if (tmp == "")
+                if (title == "")
                 {
                     return m_pd.Name;
                 }
                 else
-                    return tmp;
+                    return title;
             }
         }
 

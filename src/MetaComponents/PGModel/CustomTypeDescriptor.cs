@@ -101,8 +101,8 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                     }
                 }
                 //排序
-                ObjectCollectionSort<PropertySortModel> pSOrt = new ObjectCollectionSort<PropertySortModel>(pList, "OrderNo", true);
-                IList<PropertySortModel> pSortedList = pSOrt.Sort();
+                ObjectCollectionSort<PropertySortModel> sorter = new ObjectCollectionSort<PropertySortModel>(pList, "OrderNo", true);
+                IList<PropertySortModel> pSortedList = sorter.Sort();
                 foreach (PropertySortModel tmpPSM in pSortedList)
                 {
                     pdcSorted.Add(tmpPSM.Pd);
@@ -150,8 +150,8 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
                 }
                 //排序
-                ObjectCollectionSort<PropertySortModel> pSOrt = new ObjectCollectionSort<PropertySortModel>(pList, "OrderNo", true);
-                IList<PropertySortModel> pSortedList = pSOrt.Sort();
+                ObjectCollectionSort<PropertySortModel> sorter = new ObjectCollectionSort<PropertySortModel>(pList, "OrderNo", true);
+                IList<PropertySortModel> pSortedList = sorter.Sort();
                 foreach (PropertySortModel tmpPSM in pSortedList)
                 {
                     pdcSorted.Add(tmpPSM.Pd);

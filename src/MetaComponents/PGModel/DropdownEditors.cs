@@ -60,16 +60,16 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                                    (typeof(IWindowsFormsEditorService));
                 if (iws != null)
                 {
-                    System.Collections.Generic.Dictionary<string, int> things = new System.Collections.Generic.Dictionary<string, int>();
-                    things.Clear();
+                    System.Collections.Generic.Dictionary<string, int> valueItems = new System.Collections.Generic.Dictionary<string, int>();
+                    valueItems.Clear();
                     Type t = typeof(ActionValue);
                     string[] strNames = Enum.GetNames(t);
                     foreach (string name in strNames)
                     {
-                        things.Add(name, (int)Enum.Parse(t, name));
+                        valueItems.Add(name, (int)Enum.Parse(t, name));
                     }
                     BRIRARIA.MetaData.EntityProperty.ByteValueEditor editor = new BRIRARIA.MetaData.EntityProperty.ByteValueEditor(iws, Int32.Parse(value.ToString()));
-                    editor.ValueItems = things;
+                    editor.ValueItems = valueItems;
                     editor.PrepareValues();
                     iws.DropDownControl(editor);
                     return editor.Value;
@@ -104,16 +104,16 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                                    (typeof(IWindowsFormsEditorService));
                 if (iws != null)
                 {
-                    System.Collections.Generic.Dictionary<string, int> things = new System.Collections.Generic.Dictionary<string, int>();
-                    things.Clear();
+                    System.Collections.Generic.Dictionary<string, int> valueItems = new System.Collections.Generic.Dictionary<string, int>();
+                    valueItems.Clear();
                     Type t = typeof(OperateValue);
                     string[] strNames = Enum.GetNames(t);
                     foreach (string name in strNames)
                     {
-                        things.Add(name, (int)Enum.Parse(t, name));
+                        valueItems.Add(name, (int)Enum.Parse(t, name));
                     }
                     BRIRARIA.MetaData.EntityProperty.ByteValueEditor editor = new BRIRARIA.MetaData.EntityProperty.ByteValueEditor(iws, Int32.Parse(value.ToString()));
-                    editor.ValueItems = things;
+                    editor.ValueItems = valueItems;
                     editor.PrepareValues();
                     iws.DropDownControl(editor);
                     return editor.Value;

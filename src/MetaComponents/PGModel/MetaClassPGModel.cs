@@ -123,9 +123,9 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                 builder.AppendLine("新类校验发生问题：");
                 builder.AppendLine();
                 int count = 1;
-                foreach (ValidationResult result1 in results)
+                foreach (ValidationResult error in results)
                 {
-                    builder.AppendLine(String.Format(System.Globalization.CultureInfo.CurrentCulture, "(".PadLeft(5) + count.ToString() + "){0}", result1.Message));
+                    builder.AppendLine(String.Format(System.Globalization.CultureInfo.CurrentCulture, "(".PadLeft(5) + count.ToString() + "){0}", error.Message));
                     count++;
                 }
                 builder.AppendLine();

@@ -200,13 +200,13 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             {
                 if (metaIDMinValue.ToString().Substring(0, 6) == metaIDCurrentValue.ToString().Substring(0, 6) && metaIDMinValue.ToString().Substring(0, 6) == metaIDMaxValue.ToString().Substring(0, 6))
                 {
-                    string currentValue = metaIDMinValue.ToString().Substring(6, 12);
+                    string minValue = metaIDMinValue.ToString().Substring(6, 12);
                     string maxValue = metaIDMaxValue.ToString().Substring(6, 12);
-                    string minValue = metaIDCurrentValue.ToString().Substring(6, 12);
+                    string currentValue = metaIDCurrentValue.ToString().Substring(6, 12);
 
-                    if (currentValue.ToLong() <= maxValue.ToLong())
+                    if (minValue.ToLong() <= maxValue.ToLong())
                     {
-                        if (minValue.ToLong() >= currentValue.ToLong() && minValue.ToLong() <= maxValue.ToLong())
+                        if (currentValue.ToLong() >= minValue.ToLong() && currentValue.ToLong() <= maxValue.ToLong())
                         {
                             string prefix = metaIDMinValue.ToString().Substring(0, 6);
                             List<long> metaIDs = DBManager.GetIDSBySql("SELECT ID FROM S_CF_IDSPACE WHERE MINVALUE LIKE '" + prefix + "%' AND ID<>" + iD);

@@ -32,7 +32,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             set { iD = value; }
         }
 
-        private long parentName;
+        private long fatherClass;
         [ReadOnly(false)]
         [Category("基本属性")]
         [DefaultValue("")]
@@ -43,8 +43,8 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         [Order(1)]
         public long FatherClass
         {
-            get { return parentName; }
-            set { parentName = value; }
+            get { return fatherClass; }
+            set { fatherClass = value; }
         }
 
         private string note;

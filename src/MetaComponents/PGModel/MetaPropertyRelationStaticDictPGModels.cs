@@ -97,15 +97,15 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             set { defaultValue = value; }
         }
 
-        private long dispaly;
+        private long display;
 
         [Category("基本属性"), Description("是否显示"), DefaultValue(""),
         ChineseTitleAttribute("是否显示"),  DropDownValidator("是否显示", true),
         Order(8), ReadOnly(false), Browsable(true), TypeConverter(typeof(YesNoDropdownConverter))]
         public long Display
         {
-            get { return dispaly; }
-            set { dispaly = value; }
+            get { return display; }
+            set { display = value; }
         }
 
         private long readOnly;
