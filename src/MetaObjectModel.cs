@@ -71,8 +71,7 @@ namespace BRIRARIA.InitComponents
 
         public bool ValidModel()
         {
-            bool result = classModel != null && classModel.CheckModelValid();
-            return result;
+            return classModel != null && classModel.CheckModelValid();
         }
 
         /// <summary>

@@ -131,8 +131,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
         protected Int64 GetMaxID()
         {
             Int64 nextID = this.FirstID;
-            DataTable table = new DataTable();
-            table = DBManager.Query("SELECT COUNT(*) AS ID FROM " + this.TableName, this.TableName);
+            DataTable table = DBManager.Query("SELECT COUNT(*) AS ID FROM " + this.TableName, this.TableName);
 
             if (!(table != null && table.Rows[0]["ID"] != null) || table.Rows[0]["ID"].ToString().Equals("0"))
             {
@@ -381,8 +380,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
                     actionInsert.AddSetValue(tempNameValue);
                 }
                
-                bool inserted = false;
-                inserted = DBManager.Execute(actionInsert, out objectID);
+                bool inserted = DBManager.Execute(actionInsert, out objectID);
 
                 if (inserted)
                 {
@@ -418,7 +416,6 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         protected bool RefreshAssignID(long objectID, out long affectedCount)
         {
-            bool result = false;
             if (objectID == 0)
             {
                 throw (new Exception("当前可分配的ID值不能为0！"));
@@ -439,9 +436,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
             nameValue.Value = IDSpaceName;
             updateCMD.AddWhere(nameValue);
 
-            result = DBManager.Execute(updateCMD, out affectedCount);
-
-            return result;
+            return DBManager.Execute(updateCMD, out affectedCount);
         }
         /// <summary>
         /// 更新数据库信息
@@ -450,12 +445,9 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         public bool UpdateObject(out long objectID)
         {
-            bool result = false;
-
             SQLCommandUpdate actionUpdate = this.ConvertToUpdateAction();
 
-            result = DBManager.Execute(actionUpdate, out objectID);
-            return result;
+            return DBManager.Execute(actionUpdate, out objectID);
         }
         /// <summary>
         /// 删除数据库中某条记录
@@ -465,7 +457,6 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         public bool DeleteObject(long objectID,out long objectSourceID)
         {
-            bool result = false;
             SQLCommandDelete actionDelete = new SQLCommandDelete(new SqlCommand());
             actionDelete.AddTable(this.TableName);
             NameValue nv = new NameValue();
@@ -474,9 +465,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
             nv.Value = objectID;
             actionDelete.AddWhere(nv);
 
-            result =DBManager.Execute(actionDelete, out objectSourceID);
-
-            return result;
+            return DBManager.Execute(actionDelete, out objectSourceID);
         }
     }
 }

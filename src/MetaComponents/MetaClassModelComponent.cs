@@ -39,9 +39,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// <returns></returns>
         public bool CheckModelValid()
         {
-            bool label = false;
-            label = true;
-            return label;
+            return true;
         }
         #region IDBTableDataImp 成员
 

@@ -15,11 +15,10 @@ namespace BRIRARIA.InitComponents.MetaComponents
         {
             m_ClassID = classID;
             m_TableID = tableID;
-            System.Collections.Generic.List<long> lstIDs;
-            lstIDs = DBManager.GetIDSBySql("SELECT ID FROM S_CLASS_TABLE WHERE CLASSID=" + classID + " AND TABLEID=" + tableID);
-            if (lstIDs != null && lstIDs.Count == 1 && lstIDs[0] > 0)
+            List<long> ids = DBManager.GetIDSBySql("SELECT ID FROM S_CLASS_TABLE WHERE CLASSID=" + classID + " AND TABLEID=" + tableID);
+            if (ids != null && ids.Count == 1 && ids[0] > 0)
             {
-                this.ID = lstIDs[0];
+                this.ID = ids[0];
             }
             else
             {

@@ -51,9 +51,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
         /// </summary>
         private bool CheckModelValid()
         {
-            bool isValid = false;
-
-            return isValid = true;
+            return true;
         }
 
         public override string TableName

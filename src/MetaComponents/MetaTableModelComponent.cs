@@ -118,15 +118,11 @@ namespace BRIRARIA.InitComponents.MetaComponents
 
         public override bool AfterInsert()
         {
-            bool result = false;
-
             //保存类-实体表关系
             MetaClassTableModelComponent classTableComponent = new MetaClassTableModelComponent(this.m_ClassID, this.iD);
 
-            long newID = 0;
-            result = classTableComponent.SaveObject(out newID);
-
-            return result;
+            long newID;
+            return classTableComponent.SaveObject(out newID);
         }
 
         public override bool BeforeDelete()

@@ -43,7 +43,7 @@ namespace BRIRARIA.InitComponents.MetaComponents
             List<long> newIDs = DBManager.GetIDSBySql("SELECT ID FROM S_STATIC_DICTVALUE WHERE  STATICDICTCLASSID=" + this.m_StaticClassID + " ORDER BY ID DESC");
             if (newIDs != null && newIDs.Count > 0)
             {
-                result = ValueObject.ToLong(newIDs[0]) + 1;
+                result = newIDs[0] + 1;
             }
             else
             {

@@ -129,10 +129,9 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             {
                 try
                 {
-                    long abc = long.Parse(value.ToString());
                     m_pd.SetValue(component, long.Parse(value.ToString()));
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
             }

@@ -61,7 +61,6 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                 if (iws != null)
                 {
                     System.Collections.Generic.Dictionary<string, int> valueItems = new System.Collections.Generic.Dictionary<string, int>();
-                    valueItems.Clear();
                     Type t = typeof(ActionValue);
                     string[] strNames = Enum.GetNames(t);
                     foreach (string name in strNames)
@@ -105,7 +104,6 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                 if (iws != null)
                 {
                     System.Collections.Generic.Dictionary<string, int> valueItems = new System.Collections.Generic.Dictionary<string, int>();
-                    valueItems.Clear();
                     Type t = typeof(OperateValue);
                     string[] strNames = Enum.GetNames(t);
                     foreach (string name in strNames)

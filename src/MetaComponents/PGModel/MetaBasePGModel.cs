@@ -373,7 +373,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                     ));
                     errCount++;
                 }
-                if (!(errCount <= 1)) { 
+                if (errCount > 1) { 
                 strBuilder.AppendLine();
                 strBuilder.AppendLine("您只有修复上述问题后才能进行下一步的设置。");
                 errMessage = strBuilder.ToString();

@@ -34,7 +34,6 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         {
             if (destinationType == typeof(string) && value is MetaFieldsCollectionPGModel)
             {
-                MetaFieldsCollectionPGModel mfsmodel = (MetaFieldsCollectionPGModel)value;
                 return "设置字段";
             }
             return base.ConvertTo(context, culture, value, destinationType);

@@ -212,35 +212,35 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                             List<long> metaIDs = DBManager.GetIDSBySql("SELECT ID FROM S_CF_IDSPACE WHERE MINVALUE LIKE '" + prefix + "%' AND ID<>" + iD);
                             if (metaIDs != null && metaIDs.Count > 0)
                             {
-                                string message = string.Format("【最大值、最小值、当前值】：与现有的ID空间重复，请重新设置！");
+                                string message = "【最大值、最小值、当前值】：与现有的ID空间重复，请重新设置！";
                                 ValidationResult result = new ValidationResult(message, this, "值设置", null, null);
                                 results.AddResult(result);
                             }
                         }
                         else
                         {
-                            string message = string.Format("【最大值、最小值、当前值】：当前值必须在（" + metaIDMinValue + "-" + metaIDMaxValue + "）之间！");
+                            string message = "【最大值、最小值、当前值】：当前值必须在（" + metaIDMinValue + "-" + metaIDMaxValue + "）之间！";
                             ValidationResult result = new ValidationResult(message, this, "值设置", null, null);
                             results.AddResult(result);
                         }
                     }
                     else
                     {
-                        string message = string.Format("【最大值、最小值、当前值】：最大值不能小于最小值！");
+                        string message = "【最大值、最小值、当前值】：最大值不能小于最小值！";
                         ValidationResult result = new ValidationResult(message, this, "值设置", null, null);
                         results.AddResult(result);
                     }
                 }
                 else
                 {
-                    string message = string.Format("【最大值、最小值、当前值】：值的长度必须是18位，前6为必须相同！");
+                    string message = "【最大值、最小值、当前值】：值的长度必须是18位，前6为必须相同！";
                     ValidationResult result = new ValidationResult(message, this, "值设置", null, null);
                     results.AddResult(result);
                 }
             }
             else
             {
-                string message = string.Format("【最大值、最小值、当前值】：值的长度必须是18位，前6为必须相同！");
+                string message = "【最大值、最小值、当前值】：值的长度必须是18位，前6为必须相同！";
                 ValidationResult result = new ValidationResult(message, this, "值设置", null, null);
                 results.AddResult(result);
             }

@@ -34,7 +34,6 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         {
             if (destinationType == typeof(string) && value is MetaPropertiesCollectionPGModel)
             {
-                MetaPropertiesCollectionPGModel mpsmodel = (MetaPropertiesCollectionPGModel)value;
                 return "设置对象属性";
             }
             return base.ConvertTo(context, culture, value, destinationType);

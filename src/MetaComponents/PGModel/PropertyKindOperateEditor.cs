@@ -21,7 +21,6 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                 if (editorService != null)
                 {
                     Dictionary<string, int> dic = new Dictionary<string, int>();
-                    dic.Clear();
                     Type t = typeof(PropertyKindValue);
                     string[] names = Enum.GetNames(t);
                     foreach (string name in names)

@@ -34,7 +34,6 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 		{
 			if(destinationType == typeof(string) && value is MetaStaticDictValuesCollectionPGModel)
 			{
-                MetaStaticDictValuesCollectionPGModel mdvscmodel = (MetaStaticDictValuesCollectionPGModel)value;
 				return "设置静态字典值";
 			}
 			return base.ConvertTo(context, culture, value, destinationType);
