@@ -182,13 +182,13 @@ namespace BRIRARIA.InitComponents.MetaComponents
             DataTable table = DBManager.Query(sqlCmd);
             if (table != null && table.Rows.Count == 1 && table.Rows[0]["CurrentValue"].ToString() != "")
             {
-                long iid = long.Parse(table.Rows[0]["CurrentValue"].ToString());
+                long currentValue = long.Parse(table.Rows[0]["CurrentValue"].ToString());
                 long step_value = 1;
                 if (table.Rows[0]["Step"].ToString() != "")
                 {
                     step_value = long.Parse(table.Rows[0]["Step"].ToString());
                 }
-                nextID = iid + step_value;
+                nextID = currentValue + step_value;
             }
             return nextID;
         }

@@ -76,15 +76,15 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             set { groupName = value; }
         }
 
-        private long dbType;
+        private long dataType;
 
         [Category("基本属性"), Description("数据类型"), DefaultValue(""),
         ChineseTitleAttribute("数据类型"),  DropDownValidator("数据类型", true),
         Order(6), ReadOnly(false), Browsable(true), TypeConverter(typeof(DataTypeDropdownConverter))]
         public long DataType
         {
-            get { return dbType; }
-            set { dbType = value; }
+            get { return dataType; }
+            set { dataType = value; }
         }
 
         private string defaultValue;
@@ -465,14 +465,14 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             set { note = value; }
         }
 
-        private MetaStaticDictValuesCollectionPGModel property = new MetaStaticDictValuesCollectionPGModel();
+        private MetaStaticDictValuesCollectionPGModel values = new MetaStaticDictValuesCollectionPGModel();
         [Category("引用"), Description("静态字典值"),
         ChineseTitleAttribute("静态字典值"), TypeConverter(typeof(StaticDictValuesCollectionConverter)),
         Order(32), ReadOnly(false), Browsable(true),DefaultValue("")]
         public MetaStaticDictValuesCollectionPGModel Values
         {
-            get { return property; }
-            set { property = value; }
+            get { return values; }
+            set { values = value; }
         }
 
         private Microsoft.Practices.EnterpriseLibrary.Validation.ValidatorFactory validateFactory
