@@ -14,7 +14,7 @@ using BRIRARIA.ToolUtilities;
 namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 {
     [Microsoft.Practices.EnterpriseLibrary.Validation.Validators.NotNullValidator()]
-    [DefaultPropertyAttribute("名称")]
+    [DefaultPropertyAttribute("Name")]
     [TypeConverter(typeof(MetaBaseConverter))]
     public class MetaBasePGModel : CustomTypeDescriptor
     {
@@ -85,7 +85,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         [ChineseTitle("元类类型")]
         [DropDownValidator("元类类型", true)]
         [Description("元类类型")]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [TypeConverter(typeof(ClassTypeDropdownConverter))]
         [ReadOnly(false)]
         [Browsable(true)]
@@ -213,7 +213,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         [ChineseTitle("风格动作")]
         [Microsoft.Practices.EnterpriseLibrary.Validation.Validators.IgnoreNulls()]
         [Description("风格动作")]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [Editor(typeof(ClassKindActionEditor), typeof(UITypeEditor))]
         [ReadOnly(false)]
         [Browsable(true)]
@@ -247,7 +247,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         [ChineseTitle("风格类型")]
         [Microsoft.Practices.EnterpriseLibrary.Validation.Validators.IgnoreNulls()]
         [Description("风格类型")]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [Editor(typeof(ClassKindOperateEditor), typeof(UITypeEditor))]
         [Browsable(true)]
         [ReadOnly(false)]

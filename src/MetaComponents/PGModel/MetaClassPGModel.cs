@@ -10,7 +10,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
     /// <summary>
     /// 元类属性网格类
     /// </summary>
-    [DefaultProperty("BasseModel")]
+    [DefaultProperty("BaseModel")]
     [HasSelfValidation()]
     public class MetaClassPGModel : CustomTypeDescriptor
     {

@@ -6,7 +6,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
     /// <summary>
     /// 类与表的属性网格类
     /// </summary>
-    [DefaultProperty("Name")]
+    [DefaultProperty("TableID")]
     public class MetaClassTablePGModel : CustomTypeDescriptor
     {
         private long iD;
@@ -23,7 +23,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long classID;
 
         [Browsable(true), ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [Category("标识"), Description("元类")]
         [ChineseTitle("元类"), Order(1)]
         [TypeConverter(typeof(MetaClassDropdownConverter))]
@@ -39,7 +39,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long tableID;
 
         [Browsable(true), ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [Category("标识"), Description("数据表")]
         [ChineseTitle("数据表"), Order(2)]
         [TypeConverter(typeof(MetaTableDropdownConverter))]
@@ -55,7 +55,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long no;
 
         [Browsable(true), ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [Category("基本属性"), Description("序号")]
         [ChineseTitle("序号"), Order(11)]
         [TypeConverter(typeof(Int64Converter))]

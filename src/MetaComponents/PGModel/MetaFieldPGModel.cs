@@ -14,7 +14,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
     /// 数据字段属性网格
     /// </summary>
     [TypeConverter(typeof(MetaFieldConverter))]
-    [DefaultProperty("名称")]
+    [DefaultProperty("Name")]
     public class MetaFieldPGModel : CustomTypeDescriptor, ICloneable
     {
         #region 基本属性定义
@@ -81,7 +81,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long dataType;
 
         [Browsable(true), ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [DropDownValidator("数据类型", true)]
         [Category("基本属性"), Description("数据类型")]
         [ChineseTitle("数据类型"), Order(11)]
@@ -98,7 +98,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long isNull;
 
         [Browsable(true), ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [DropDownValidator("是否为空", true)]
         [Category("基本属性"), Description("是否为空")]
         [ChineseTitle("是否为空"), Order(12)]
@@ -131,7 +131,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long length;
 
         [Browsable(true), ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [ScopeValueValidator("长度", 1L, 4000L)]
         [Category("基本属性"), Description("长度")]
         [ChineseTitle("长度"), Order(13)]
@@ -147,7 +147,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long decision;
 
         [Browsable(true), ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [ScopeValueValidator("精度", 0L, 8L)]
         [Category("基本属性"), Description("精度")]
         [ChineseTitle("精度"), Order(14)]
@@ -163,10 +163,10 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long tableID;
 
         [Browsable(false), ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [Category("引用"), Description("数据表")]
         [ChineseTitle("数据表"), Order(21)]
-        [TypeConverter(typeof(MetaClassDropdownConverter))]
+        [TypeConverter(typeof(MetaTableDropdownConverter))]
         /// <summary>
         /// 数据表
         /// </summary>

@@ -16,7 +16,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
     ///  ID空间PropertyGrid模型类
     /// </summary>
     [TypeConverter(typeof(MetaIDConverter))]
-    [DefaultProperty("名称")]
+    [DefaultProperty("Name")]
     [HasSelfValidation]
     public class MetaIDSpacePGModel : CustomTypeDescriptor
     {
@@ -90,7 +90,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         [ChineseTitle("最小值")]
         [ReadOnly(false)]
         [Browsable(true)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [Order(2)]
         [Category("基本属性")]
         [Description("最小值")]
@@ -106,7 +106,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long metaIDMaxValue;       
         [Order(3)]
         [ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [ChineseTitle("最大值")]
         [Category("基本属性")]
         [Description("最大值")]
@@ -123,7 +123,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long metaIDCurrentValue;        
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [ChineseTitle("当前值")]
         [Order(4)]
         [Category("基本属性")]
@@ -145,7 +145,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         [Order(5)]
         [Category("基本属性")]
         [Description("步长")]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         public long Step
         {
             get { return metaIDStep; }
@@ -180,7 +180,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         [Description("有效个数")]
         [ReadOnly(false)]
         [Browsable(true)]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [ScopeValueValidator("有效个数", 1, 999999999999)]
         [ChineseTitle("有效个数")]
         public long ValidCount

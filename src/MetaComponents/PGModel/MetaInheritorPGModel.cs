@@ -12,7 +12,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
     ///  继承模型类
     /// </summary>
     [TypeConverter(typeof(MetaInheritorConverter))]
-    [DefaultProperty("Name")]
+    [DefaultProperty("FatherClass")]
     public class MetaInheritorPGModel : CustomTypeDescriptor
     {
         /// <summary>
@@ -35,7 +35,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long fatherClass;
         [ReadOnly(false)]
         [Category("基本属性")]
-        [DefaultValue("")]
+        [DefaultValue(0L)]
         [TypeConverter(typeof(BaseClassTypeDropdownConverter))]
         [Description("父类")]
         [Browsable(true)]

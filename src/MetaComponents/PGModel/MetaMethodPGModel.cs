@@ -7,7 +7,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
     /// <summary>
     ///  计算方法PropertyGrid模型类
     /// </summary>
-    [DefaultProperty("名称")]
+    [DefaultProperty("Name")]
     public class MetaMethodPGModel : CustomTypeDescriptor
     {
         /// <summary>

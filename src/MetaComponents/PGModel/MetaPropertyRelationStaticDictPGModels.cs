@@ -12,7 +12,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
     #region 元属性PGModel
 
     [TypeConverter(typeof(MetaPropertyConverter))]
-    [DefaultProperty("名称")]
+    [DefaultProperty("Name")]
     public class MetaPropertyPGModel : CustomTypeDescriptor, ICloneable
     {
         private long iD = 0;
@@ -58,7 +58,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long no;
 
-        [Category("基本属性"), Description("序号"), DefaultValue(""),
+        [Category("基本属性"), Description("序号"), DefaultValue(0L),
         ChineseTitleAttribute("序号"), ScopeValueValidator("序号", 1, 9999), Order(4), ReadOnly(false), Browsable(true)]
         public long No
         {
@@ -78,7 +78,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long dataType;
 
-        [Category("基本属性"), Description("数据类型"), DefaultValue(""),
+        [Category("基本属性"), Description("数据类型"), DefaultValue(0L),
         ChineseTitleAttribute("数据类型"),  DropDownValidator("数据类型", true),
         Order(6), ReadOnly(false), Browsable(true), TypeConverter(typeof(DataTypeDropdownConverter))]
         public long DataType
@@ -99,7 +99,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long display;
 
-        [Category("基本属性"), Description("是否显示"), DefaultValue(""),
+        [Category("基本属性"), Description("是否显示"), DefaultValue(0L),
         ChineseTitleAttribute("是否显示"),  DropDownValidator("是否显示", true),
         Order(8), ReadOnly(false), Browsable(true), TypeConverter(typeof(YesNoDropdownConverter))]
         public long Display
@@ -110,7 +110,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long readOnly;
 
-        [Category("基本属性"), Description("是否只读"), DefaultValue(""),
+        [Category("基本属性"), Description("是否只读"), DefaultValue(0L),
         ChineseTitleAttribute("是否只读"),  DropDownValidator("是否只读", true),
         Order(9), ReadOnly(false), Browsable(true), TypeConverter(typeof(YesNoDropdownConverter))]
         public long ReadOnly
@@ -122,7 +122,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long staticDictClass;
 
-        [Category("引用"), Description("引用的静态字典"), DefaultValue(""),
+        [Category("引用"), Description("引用的静态字典"), DefaultValue(0L),
         ChineseTitleAttribute("引用的静态字典"),  DropDownValidator("引用的静态字典", false),
         Order(11), ReadOnly(false), Browsable(true), TypeConverter(typeof(StaticDictClassDropdownConverter))]
         public long StaticDictClass
@@ -133,7 +133,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long refClass;
 
-        [Category("引用"), Description("引用类"),DefaultValue(""),
+        [Category("引用"), Description("引用类"),DefaultValue(0L),
         ChineseTitleAttribute("引用类"),  DropDownValidator("引用类", false),
         Order(12), ReadOnly(false), Browsable(true), TypeConverter(typeof(MetaClassDropdownConverter))]
         public long RefClass
@@ -146,7 +146,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long displayLevel;
 
-        [Category("基本属性"), Description("显示级别"),DefaultValue(""),ScopeValueValidator("显示级别", 1, 999),
+        [Category("基本属性"), Description("显示级别"),DefaultValue(0L),ScopeValueValidator("显示级别", 1, 999),
         ChineseTitleAttribute("显示级别"), Order(13), ReadOnly(false), Browsable(true)]
         public long DisplayLevel
         {
@@ -156,7 +156,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long kindValue;
 
-        [Category("扩展属性"), Description("风格类型"), DefaultValue(""),
+        [Category("扩展属性"), Description("风格类型"), DefaultValue(0L),
         ChineseTitleAttribute("风格类型"),  
         IgnoreNulls(),
         Editor(typeof(PropertyKindOperateEditor), typeof(System.Drawing.Design.UITypeEditor)), Order(22), ReadOnly(false), Browsable(true)]
@@ -167,7 +167,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         }
 
        private long operateType;
-        [Category("扩展属性"), Description("风格操作"), DefaultValue(""),
+        [Category("扩展属性"), Description("风格操作"), DefaultValue(0L),
         ChineseTitleAttribute("风格操作"),  
         IgnoreNulls(),
         Editor(typeof(PropertyKindActionEditor), typeof(System.Drawing.Design.UITypeEditor)), Order(21), ReadOnly(false), Browsable(true)]
@@ -267,7 +267,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
     #region 元概念间关系PGModel
 
-    [DefaultProperty("名称")]
+    [DefaultProperty("Name")]
     public class MetaRelationPGModel : CustomTypeDescriptor
     {
         private long iD = 0;
@@ -302,7 +302,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long no;
 
-        [Category("基本属性"), Description("序号"), DefaultValue(""),
+        [Category("基本属性"), Description("序号"), DefaultValue(0L),
         ChineseTitleAttribute("序号"), Order(11), ReadOnly(false), Browsable(true)]
         public long No
         {
@@ -447,7 +447,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         private long kindValue;
 
         [Category("基本属性"), Description("动作"),
-        ChineseTitleAttribute("动作"), Order(21), ReadOnly(false), Browsable(true), DefaultValue("")]
+        ChineseTitleAttribute("动作"), Order(21), ReadOnly(false), Browsable(true), DefaultValue(0L)]
         public long Kind
         {
             get { return kindValue; }
@@ -553,7 +553,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long no;
 
-        [Category("基本属性"), Description("序号"), DefaultValue(""),
+        [Category("基本属性"), Description("序号"), DefaultValue(0L),
         ChineseTitleAttribute("序号"), ScopeValueValidator("序号", 1, 9999), Order(11), ReadOnly(false), Browsable(true)]
         public long No
         {
@@ -572,7 +572,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
         private long kindValue;
 
-        [Category("扩展属性"), Description("风格动作"), DefaultValue(""),
+        [Category("扩展属性"), Description("风格动作"), DefaultValue(0L),
         ChineseTitleAttribute("风格动作"),         
         Order(22), ReadOnly(false), Browsable(true), IgnoreNulls()]
         public long KindValue

@@ -16,7 +16,7 @@ using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 {
     [TypeConverter(typeof(MetaTableConverter))]
-    [DefaultProperty("名称")]
+    [DefaultProperty("Name")]
     
     public class MetaTablePGModel : BRIRARIA.InitComponents.MetaComponents.PGModel.CustomTypeDescriptor 
     {
