@@ -105,11 +105,6 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         #endregion
 
         /// <summary>
-        /// 数据字段定义
-        /// </summary>
-        private IList<MetaFieldPGModel> fields;
-
-        /// <summary>
         /// 数据字段集合
         /// </summary>
         [TypeConverter(typeof(MetaFieldConverter))]
@@ -124,7 +119,14 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                 }
                 return models;
             }
-            set { fields = value; }
+            set
+            {
+                RemoveAll();
+                foreach (MetaFieldPGModel field in value)
+                {
+                    Add(field);
+                }
+            }
         }
     }
 }

@@ -12,11 +12,6 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
     public class MetaPropertiesCollectionPGModel : CollectionBase, ICustomTypeDescriptor
     {
         /// <summary>
-        /// 创建字段
-        /// </summary>
-        private IList<MetaPropertyPGModel> properties;
-
-        /// <summary>
         /// 添加属性
         /// </summary>
         /// <param name="property">属性</param>
@@ -201,7 +196,11 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 
             set
             {
-                properties = value;
+                RemoveAll();
+                foreach (MetaPropertyPGModel property in value)
+                {
+                    Add(property);
+                }
             }
         }
 

@@ -5,7 +5,6 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 {
     public class MetaStaticDictValuesCollectionPGModel : System.Collections.CollectionBase, ICustomTypeDescriptor
     {
-        private IList<MetaStaticDictValuePGModel> properties;
         public void Add(MetaStaticDictValuePGModel property)
         {
             this.List.Add(property);
@@ -38,7 +37,14 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                 }
                 return list;
             }
-            set { properties = value; }
+            set
+            {
+                RemoveAll();
+                foreach (MetaStaticDictValuePGModel property in value)
+                {
+                    Add(property);
+                }
+            }
         }
 
         public MetaStaticDictValuePGModel this[int index]
