@@ -21,6 +21,17 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         /// </summary>
         public abstract void GetConvertHash();
         /// <summary>
+        /// 加入一个下拉选项（列表与Hash表）
+        /// </summary>
+        protected void AddItem(long tag, string name)
+        {
+            DropdownObject item = new DropdownObject();
+            item.Name = name;
+            item.Tag = tag;
+            _list.Add(item);
+            _hash.Add(tag, name);
+        }
+        /// <summary>
         /// 构造函数
         /// </summary>
         public DropdownListConverter()
@@ -144,9 +155,9 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             }
             else
             {
-                _hash.Add(100002000000000001, "元数据基类对象");
-                _hash.Add(100002000000000002, "系统对象基类");
-                _hash.Add(100002000000000003, "业务对象基类");
+                AddItem(100002000000000001, "元数据基类对象");
+                AddItem(100002000000000002, "系统对象基类");
+                AddItem(100002000000000003, "业务对象基类");
             }
         }
     }
@@ -179,8 +190,8 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             }
             else
             {
-                _hash.Add(100010000000000001, "抽象类");
-                _hash.Add(100010000000000002, "实体类");
+                AddItem(100010000000000001, "抽象类");
+                AddItem(100010000000000002, "实体类");
             }
         }
     }
@@ -214,12 +225,12 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             else
             {
 
-                _hash.Add(100010000000000005, "NUMBER(18)");
-                _hash.Add(100010000000000006, "VARCHAR2");
-                _hash.Add(100010000000000007, "NUMBER(10,6)");
-                _hash.Add(100010000000000008, "DATE");
-                _hash.Add(100010000000000009, "BLOB");
-                _hash.Add(100010000000000010, "LONG");
+                AddItem(100010000000000005, "NUMBER(18)");
+                AddItem(100010000000000006, "VARCHAR2");
+                AddItem(100010000000000007, "NUMBER(10,6)");
+                AddItem(100010000000000008, "DATE");
+                AddItem(100010000000000009, "BLOB");
+                AddItem(100010000000000010, "LONG");
             }
         }
     }

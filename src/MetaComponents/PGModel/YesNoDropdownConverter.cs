@@ -33,8 +33,8 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
 			}
             else
             {
-                _hash.Add(100010000000000003, "是");
-                _hash.Add(100010000000000004,"否");
+                AddItem(100010000000000003, "是");
+                AddItem(100010000000000004, "否");
             }
 		}
 
