@@ -28,7 +28,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
             get
             {
 
-                return m_pd.Category;
+                return categoryName ?? m_pd.Category;
 
             }
         }
@@ -58,6 +58,8 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         {
             get
             {
+                if (displayName != null)
+                    return displayName;
                 string title = "";
                 foreach (Attribute attribute in m_pd.Attributes)
                 {

@@ -67,6 +67,8 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         public PropertyDescriptorCollection GetProperties(System.Attribute[] attributes)
         {
             int tmpOrderNo = 99;
+            //按特性筛选的集合随特性而变，不用 GetProperties() 缓存的集合
+            PropertyDescriptorCollection properties = null;
             IList<PropertySortModel> pList = new List<PropertySortModel>();
             //重新构建属性集合
             PropertyDescriptorCollection pdcSorted = new PropertyDescriptorCollection(null);
