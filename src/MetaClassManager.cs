@@ -834,7 +834,7 @@ namespace BRIRARIA.InitComponents
             tableObject["NAME"] = model.Prefix + model.Name;
             tableObject["ALIASNAME"] = model.AliasName;
             tableObject["NAMEPREFIX"] = model.Prefix;
-            tableObject["NOTE"] = model.Code;
+            tableObject["NOTE"] = model.Note;
             return tableObject;
         }
 

@@ -23,7 +23,7 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
         {
             string[] displayValues = null;
             DataTable dt = DBManager.Query("SELECT ID,NAME FROM S_STATIC_DICTVALUE WHERE STATICDICTCLASSID=(SELECT ID FROM S_STATIC_DICTCLASS WHERE NAME='元类类型')", "S_Static_DictClass,S_Static_DictValue");
-            if (dt != null && dt.Rows.Count == 2)
+            if (dt != null)
             {
                 displayValues = new string[dt.Rows.Count];
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -181,7 +181,8 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                     {
 
                         #region 设置的字符串类型的日期
-                        dateControl.SelectionStart = DateTime.Parse((string)value);
+                        DateTime date;
+                        dateControl.SelectionStart = DateTime.TryParse((string)value, out date) ? date : DateTime.Today;
 
                         service.DropDownControl(dateControl);
 

@@ -28,11 +28,13 @@ namespace BRIRARIA.InitComponents.MetaComponents.PGModel
                 IWindowsFormsEditorService iwfes = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
                 if (iwfes != null)
                 {
-                    OpenFileDialog ofd = new OpenFileDialog();
-                    ofd.AddExtension = false;
-                    if (ofd.ShowDialog() == DialogResult.OK)
+                    using (OpenFileDialog ofd = new OpenFileDialog())
                     {
-                        return ofd.FileName;
+                        ofd.AddExtension = false;
+                        if (ofd.ShowDialog() == DialogResult.OK)
+                        {
+                            return ofd.FileName;
+                        }
                     }
                 }
             }

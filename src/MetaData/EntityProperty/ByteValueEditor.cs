@@ -70,7 +70,7 @@ namespace BRIRARIA.MetaData.EntityProperty
             for (int i = 0; i < checkedListBox1.Items.Count; i++)
             {
                 int itemValue = GetItemValue(i);
-                bool bIsSet = ((itemValue)&this.Value) == itemValue;
+                bool bIsSet = itemValue == 0 ? this.Value == 0 : ((itemValue)&this.Value) == itemValue;
                 checkedListBox1.SetItemChecked(i, bIsSet);
             }
         }
