@@ -94,7 +94,9 @@ namespace BRIRARIA.InitComponents.Tests
             MainObject property = MetaClassManager.ConvertPGModelToPropertyObject(7, "t_convert", pg.PropertyModel[0]);
             Assert.Equal("P1", property["CODE"]);
             Assert.Equal("T_CONVERT", property["TABLENAME"]);
+            pg.TableModel.Note = "表备注";
             Assert.Equal("T_T_Convert", MetaClassManager.ConvertPGModelToTableObject(pg.TableModel)["NAME"]);
+            Assert.Equal("表备注", MetaClassManager.ConvertPGModelToTableObject(pg.TableModel)["NOTE"]);
             Assert.Equal(9L, MetaClassManager.ConvertPGModelToFieldObject(9, pg.FieldModel[0])["TABLEID"]);
             Assert.Equal(100002000000000003, MetaClassManager.ConvertPGModelToInheritObject(pg.InheritorModel, 1)["PARENTID"]);
             Assert.Equal(pg.IDSpaceModel.MinValue, MetaClassManager.ConvertPGModelToIDSpaceObject(pg.IDSpaceModel)["MINVALUE"]);

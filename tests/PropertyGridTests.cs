@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using BRIRARIA.InitComponents.MetaComponents.PGModel;
 using BRIRARIA.InitComponents.PropertyGridModel.Converter;
+using BRIRARIA.ToolUtilities;
 using Xunit;
 
 namespace BRIRARIA.InitComponents.Tests
@@ -74,6 +75,11 @@ namespace BRIRARIA.InitComponents.Tests
                 Assert.StartsWith("名称:类Grid,编码:Grid,元类类型:100009100001000002", Text(baseRow));
                 PropertyDescriptorCollection ordered = ((ICustomTypeDescriptor)model.BaseModel).GetProperties(new Attribute[] { BrowsableAttribute.Yes });
                 Assert.Equal(new[] { "名称", "编码", "短类名", "全类名", "元类类型" }, ordered.Cast<PropertyDescriptor>().Take(5).Select(pd => pd.DisplayName));
+                CustomPropertyDescriptor name = (CustomPropertyDescriptor)ordered["Name"];
+                name.SetCategory("类");
+                name.SetDisplayName("类名");
+                Assert.Equal("类", name.Category);
+                Assert.Equal("类名", name.DisplayName);
                 Assert.Equal(12, baseRow.GridItems.Count);
                 Assert.Equal("标识", Row(baseRow, "名称").PropertyDescriptor.Category);
                 Assert.Equal("实体类", Text(Row(baseRow, "元类类型")));
@@ -100,6 +106,24 @@ namespace BRIRARIA.InitComponents.Tests
                 Assert.StartsWith("编码:RED,名称:红,", Text(Row(values, "红")));
             }
             Assert.Equal("ID", TypeDescriptor.GetProperties(new MetaBasePGModel())[11].Name);
+            Assert.Equal("BaseModel", TypeDescriptor.GetDefaultProperty(model).Name);
+            Assert.Equal("Name", TypeDescriptor.GetDefaultProperty(model.MethodModel).Name);
+            Assert.Equal("FatherClass", TypeDescriptor.GetDefaultProperty(model.InheritorModel).Name);
+            PropertyDescriptor father = ((ICustomTypeDescriptor)model.InheritorModel).GetProperties(new Attribute[0])["FatherClass"];
+            Assert.True(father.CanResetValue(model.InheritorModel));
+            father.ResetValue(model.InheritorModel);
+            Assert.Equal(0L, model.InheritorModel.FatherClass);
+            Assert.False(father.CanResetValue(model.InheritorModel));
+
+            MetaFieldsCollectionPGModel fieldCollection = new MetaFieldsCollectionPGModel();
+            fieldCollection.Fields = model.FieldModel.Fields;
+            MetaPropertiesCollectionPGModel propertyCollection = new MetaPropertiesCollectionPGModel();
+            propertyCollection.Properties = model.PropertyModel.Properties;
+            MetaStaticDictValuesCollectionPGModel valueCollection = new MetaStaticDictValuesCollectionPGModel();
+            valueCollection.Properties = new[] { new MetaStaticDictValuePGModel() };
+            Assert.Equal(new[] { "P1", "P2" }, fieldCollection.Fields.Select(f => f.Name));
+            Assert.Equal(new[] { "P1", "P2" }, propertyCollection.Properties.Select(p => p.Name));
+            Assert.Single(valueCollection.Properties);
             Assert.Empty(TypeDescriptor.GetEvents(model));
             Assert.Empty(TypeDescriptor.GetEvents(model, new Attribute[0]));
         }
@@ -121,6 +145,17 @@ namespace BRIRARIA.InitComponents.Tests
             Assert.Equal("否", new YesNoDropdownConverter().ConvertToString(100009100002000002L));
             Assert.Equal("是", new YesNoDropdownConverter()._hash[100009100002000001L]);
             Assert.Equal(3L, TypeDescriptor.GetProperties(typeof(MetaClassTablePGModel))["No"].Converter.ConvertFrom("3"));
+            long tableID = DBManager.GetIDSBySql("SELECT ID FROM S_CF_Table WHERE NAME='T_DropDown'")[0];
+            Assert.Equal("T_DropDown", TypeDescriptor.GetProperties(typeof(MetaFieldPGModel))["TableID"].Converter.ConvertToString(tableID));
+            DBManager.Query("INSERT INTO S_Static_DictValue (ID, NAME, STATICDICTCLASSID) VALUES (100009100001000003, '接口类', 100009100001000000)", null);
+            try
+            {
+                Assert.Equal(3, new DropdownStringConverter().GetStandardValues(null).Count);
+            }
+            finally
+            {
+                DBManager.Query("DELETE FROM S_Static_DictValue WHERE ID=100009100001000003", null);
+            }
 
             MetaPropertyPGModel model = MetaClassManager.LoadDefaultDataOfPropertyObject(0);
             PropertyDescriptor dataType = ((ICustomTypeDescriptor)model).GetProperties(new Attribute[0])["DataType"];
@@ -133,6 +168,25 @@ namespace BRIRARIA.InitComponents.Tests
             table.Add(2L, "b");
             table.Remove(1L);
             Assert.Equal(new object[] { 3L, 2L }, table.Keys.Cast<object>());
+        }
+
+        [Fact]
+        public void DropDownsListTheirOwnItemsWhenTheDatabaseHasNone()
+        {
+            DBManager.Query("UPDATE S_Static_DictClass SET NAME=CONCAT(NAME, '-停用') WHERE NAME IN ('元类类型', '是/否', '数据类型')", null);
+            DBManager.Query("UPDATE S_CF_Class SET IDSPACEID=-1 WHERE IDSPACEID IS NULL", null);
+            try
+            {
+                Assert.Equal(new[] { "元数据基类对象", "系统对象基类", "业务对象基类" }, new BaseClassTypeDropdownConverter().GetStandardValues(null).Cast<string>());
+                Assert.Equal(new[] { "抽象类", "实体类" }, new ClassTypeDropdownConverter().GetStandardValues(null).Cast<string>());
+                Assert.Equal("否", new YesNoDropdownConverter().ConvertToString(100010000000000004L));
+                Assert.Equal(100010000000000008L.ToString(), new DataTypeDropdownConverter().ConvertFrom("DATE"));
+            }
+            finally
+            {
+                DBManager.Query("UPDATE S_Static_DictClass SET NAME=REPLACE(NAME, '-停用', '') WHERE NAME LIKE '%-停用'", null);
+                DBManager.Query("UPDATE S_CF_Class SET IDSPACEID=NULL WHERE IDSPACEID=-1", null);
+            }
         }
 
         [Fact]
@@ -164,6 +218,8 @@ namespace BRIRARIA.InitComponents.Tests
             };
             Assert.Equal(new DateTime(2026, 12, 24).ToShortDateString(), new DatePickerEditor().EditValue(null, service, "2026-01-05"));
             Assert.Equal(new DateTime(2026, 1, 5), shown);
+            new DatePickerEditor().EditValue(null, service, "");
+            Assert.Equal(DateTime.Today, shown);
 
             string path = System.IO.Path.GetTempFileName();
             Timer timer = new Timer();
@@ -236,6 +292,13 @@ namespace BRIRARIA.InitComponents.Tests
                 Descendants(control).OfType<Button>().Single(b => b.Text == "取消").PerformClick();
             };
             Assert.Equal(7, new PropertyKindOperateEditor().EditValue(null, service, 7L));
+
+            BRIRARIA.MetaData.EntityProperty.ByteValueEditor editor = new BRIRARIA.MetaData.EntityProperty.ByteValueEditor(service, 1);
+            editor.ValueItems.Add("None", 0);
+            editor.ValueItems.Add("Reference", 1);
+            editor.PrepareValues();
+            CheckedListBox items = Descendants(editor).OfType<CheckedListBox>().Single();
+            Assert.Equal(new[] { false, true }, Enumerable.Range(0, 2).Select(items.GetItemChecked));
         }
     }
 }
